@@ -772,13 +772,14 @@ public class GameController : MonoBehaviour {
         {
             if (items[i].CheckPosition(position))
             {
-                // Types 1 and 3 both end the round. Only type 3 calls Loose and logs the trap
-                // event. Type 2 is a bonus.
+                // Types 1 and 3 both end the round with Loose. Only type 3 plays the fear sound
+                // and logs the trap event. Type 2 is a bonus.
                 switch (items[i].type)
                 {
                     case 1:
                         gameState = 4;
                         gameTimer = 2f;
+                        Loose();
                     break;
 
                     case 2:

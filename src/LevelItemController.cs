@@ -23,6 +23,7 @@ public class LevelItemController : MonoBehaviour {
             return false;
         // A zero size means Start has not run yet for this item, so the radius is computed on
         // first use.
+        CheckSR();
         if (size == 0)
             size = Mathf.Max(sr.bounds.size.x, sr.bounds.size.y) / 2f;
         // z is aligned so that only the x/y distance counts.
@@ -36,9 +37,10 @@ public class LevelItemController : MonoBehaviour {
     {
         if (!isActive)
             return false;
-        // The wide check uses the full bound and then doubles it.
+        // The wide check doubles the hit radius, so it reaches the full larger side of the bounds.
+        CheckSR();
         if (size == 0)
-            size = Mathf.Max(sr.bounds.size.x, sr.bounds.size.y);
+            size = Mathf.Max(sr.bounds.size.x, sr.bounds.size.y) / 2f;
         pos.z = this.transform.position.z;
         if (!this.gameObject.activeSelf || !isActive)
             return false;

@@ -29,9 +29,9 @@ public class LevelListController : MonoBehaviour {
         Rect rr = view.GetComponent<RectTransform>().rect;
         float margintop = rr.height * 0.1f;
 
-        // Content height is one page per ON_PAGE_W * ON_PAGE_H levels in float division. For
-        // example, 18 levels at 12 per page gives 1.5 pages.
-        float fullHeight = pageHeight * game.levelsInfo.Count() / (ON_PAGE_W * ON_PAGE_H);
+        // Content height is one page per ON_PAGE_H rows of ON_PAGE_W levels, a part row counting
+        // whole. For example, 18 levels in 6 rows of 3 give 1.5 pages.
+        float fullHeight = pageHeight * ((game.levelsInfo.Count() + ON_PAGE_W - 1) / ON_PAGE_W) / ON_PAGE_H;
         float fullWidth = Screen.width;
 
         float iconWidth = fullWidth / ON_PAGE_W;

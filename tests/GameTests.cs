@@ -152,6 +152,15 @@ public class GameTests : IDisposable
         Assert.False(game.endDialog.nextBtn.activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("openedLevelStatus_1", 0));
 
+        Start();
+        Play(1);
+        foreach (Transform t in game.level)
+            t.GetComponent<LevelItemController>().type = 1;
+        Walk(5, 6);
+        Run("wait 2.1");
+        Assert.Equal("Try again", game.endDialog.titleText.text);
+        Assert.False(game.SoundVictory.isPlaying);
+
         Start(3);
         Play(3);
         Run("wait 4.7");
@@ -339,6 +348,10 @@ public class GameTests : IDisposable
     public void AnItemIsHitWithinHalfItsSpriteSide()
     {
         Start();
+        game.StartGame(0);
+        LevelItemController fresh = game.level.GetChild(0).GetComponent<LevelItemController>();
+        Assert.True(fresh.CheckPositionWide(fresh.transform.position + new Vector3(0.79f, 0f)));
+        Assert.False(fresh.CheckPosition(fresh.transform.position + new Vector3(0.41f, 0f)));
         Play(1);
         LevelItemController item = game.level.GetChild(0).GetComponent<LevelItemController>();
         Vector3 p = item.transform.position;
