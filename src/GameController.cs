@@ -708,10 +708,10 @@ public class GameController : MonoBehaviour {
         SetNightMode();
     }
 
-    void GenerateItem(GameObject tpl, Vector3 items)
+    void GenerateItem(GameObject tpl, Vector3 position)
     {
         GameObject go = (GameObject)Instantiate(tpl);
-        go.transform.position = Levels.cc(items);
+        go.transform.position = Levels.cc(position);
         AddToScene(go);
     }
 
