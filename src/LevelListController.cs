@@ -26,8 +26,7 @@ public class LevelListController : MonoBehaviour {
         Rect bg = view.GetComponent<RectTransform>().rect;
         float pageHeight = bg.height * 0.9f;
 
-        Rect rr = view.GetComponent<RectTransform>().rect;
-        float margintop = rr.height * 0.1f;
+        float margintop = bg.height * 0.1f;
 
         // Content height is one page per ON_PAGE_H rows of ON_PAGE_W levels, a part row counting
         // whole. For example, 18 levels in 6 rows of 3 give 1.5 pages.
